@@ -1,5 +1,4 @@
 using Common.Enums;
-using DevExpress.ClipboardSource.SpreadsheetML;
 using Meltalix.Business;
 using Meltalix.DB;
 using Meltalix.DB.Model;
@@ -42,7 +41,7 @@ namespace VinWin.Reports
         {
             // ToList pulls the active customers from the database first, so the invoice filtering
             // and mapping below run in memory per customer.
-            var dluznicy = context.DbSession.Query<Kontrahenci>().Where(q => q.StatusKlienta == StatusKnt.Aktywny).ToList().Select(q => new DluznikItem()
+            var dluznicy = context.DbSession.Query<Kontrahenci>().Where(q => q.StatusKlienta == StatusKlienta.Aktywny).ToList().Select(q => new DluznikItem()
             {
                 NazwaKnt = q.OptimaLogin + " (" + q.Nazwa + ")",
                 NipKnt = q.NIP,

@@ -2,7 +2,6 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using Meltalix.Business;
 using Meltalix.Business.Interfaces;
-using Meltalix.Business.Modules;
 using Meltalix.Lang;
 using System.Windows.Forms;
 using VinWin.Reports.Items;
