@@ -35,8 +35,11 @@ namespace VinWin.Reports.Tests
             EventHandler idle = (s, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                wykres = wykres ?? Kontrolki<ChartControl>(dialog).Single();
-                dialog.Close();
+                if (dialog != null)
+                {
+                    wykres = wykres ?? Kontrolki<ChartControl>(dialog).Single();
+                    dialog.Close();
+                }
             };
             Application.Idle += idle;
             try
