@@ -86,14 +86,15 @@ namespace VinWin.Reports.Modules
                 // waiter.
                 this.LoadData();
 
-                // Logout runs only when every step before it succeeds; an exception skips it.
-                programFk.Wyloguj();
-
             }
             catch (Exception ex)
             {
                 Context.CloseWaiter();
                 CommonDialogs.MessageBoxError(ex, "Błąd pobierania danych z programu FK");
+            }
+            finally
+            {
+                programFk.Wyloguj();
             }
         }
 
@@ -103,35 +104,40 @@ namespace VinWin.Reports.Modules
 
             Context.ShowWaiter("Ładowanie danych...", "Proszę czekać", this);
 
-            // ToList runs the database query, so the invoice filter and totals below run in memory
-            // over each client's loaded FakturyWindykacja.
-            var dluznicy = Context.DbSession.Query<Meltalix.DB.Model.Kontrahenci>()
-                            .Where(q => q.StatusKlienta == StatusKlienta.Aktywny)
-                            .ToList()
-                .Select(q => new DluznikItem
-                {
-                    NazwaKnt = $"{q.OptimaLogin} ({q.Nazwa})",
-                    NipKnt = q.NIP,
-                    Opiekun = q.Users != null ? q.Users.Name : "-----",
-                    Pozycje = q.FakturyWindykacja
-                            .Where(d => d.StatusFaktury == StatusFaktury.Aktywna && d.TerminPlatnosci < DateTime.Today && d.PozostaloKwota > 0)
-                            .Select(r => new PozycjeDluznikItem
-                            {
-                                DataWystawienia = r.DataWystawienia.ToString("dd.MM.yyyy"),
-                                Brutto = r.PozostaloKwota,
-                                NumerFaktury = r.NumerFaktury,
-                                TerminPlatnosci = r.TerminPlatnosci.ToString("dd.MM.yyyy"),
-                                DniPoTerminie = (DateTime.Now - r.TerminPlatnosci).Days
-                            })
-                            .ToList()
-                })
-                .Where(z => z.RazemNetto > 0)
-                .OrderBy(a => a.NazwaKnt)
-            .ToList();
+            try
+            {
+                // ToList runs the database query, so the invoice filter and totals below run in memory
+                // over each client's loaded FakturyWindykacja.
+                var dluznicy = Context.DbSession.Query<Meltalix.DB.Model.Kontrahenci>()
+                                .Where(q => q.StatusKlienta == StatusKlienta.Aktywny)
+                                .ToList()
+                    .Select(q => new DluznikItem
+                    {
+                        NazwaKnt = $"{q.OptimaLogin} ({q.Nazwa})",
+                        NipKnt = q.NIP,
+                        Opiekun = q.Users != null ? q.Users.Name : "-----",
+                        Pozycje = q.FakturyWindykacja
+                                .Where(d => d.StatusFaktury == StatusFaktury.Aktywna && d.TerminPlatnosci < DateTime.Today && d.PozostaloKwota > 0)
+                                .Select(r => new PozycjeDluznikItem
+                                {
+                                    DataWystawienia = r.DataWystawienia.ToString("dd.MM.yyyy"),
+                                    Brutto = r.PozostaloKwota,
+                                    NumerFaktury = r.NumerFaktury,
+                                    TerminPlatnosci = r.TerminPlatnosci.ToString("dd.MM.yyyy"),
+                                    DniPoTerminie = (DateTime.Now - r.TerminPlatnosci).Days
+                                })
+                                .ToList()
+                    })
+                    .Where(z => z.RazemNetto > 0)
+                    .OrderBy(a => a.NazwaKnt)
+                .ToList();
 
-            dluznikItemBindingSource.DataSource = dluznicy;
-
-            Context.CloseWaiter();
+                dluznikItemBindingSource.DataSource = dluznicy;
+            }
+            finally
+            {
+                Context.CloseWaiter();
+            }
            
         }
 
