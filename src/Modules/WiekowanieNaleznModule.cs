@@ -2,6 +2,7 @@ using Meltalix.Business;
 using Meltalix.Business.Interfaces;
 using System.Windows.Forms;
 using VinWin.Reports.Dialogs;
+using VinWin.Reports.Items;
 using Common.Enums;
 
 namespace VinWin.Reports.Modules
@@ -19,12 +20,19 @@ namespace VinWin.Reports.Modules
             Context.ShowWaiter("Generowanie wykresu", "Proszę czekać", null);
 
             var reportManager = new ReportManager(Context);
-            var result = reportManager.GetDluznicy();
-
-            Context.CloseWaiter();
+            DluznicyResultItem result;
+            try
+            {
+                result = reportManager.GetDluznicy();
+            }
+            finally
+            {
+                Context.CloseWaiter();
+            }
 
             var dialog = new WiekowanieNaleznDialog(result) { Context = Context };
             dialog.ShowDialog();
+            dialog.Dispose();
 
             return null;
         }

@@ -22,6 +22,7 @@ namespace VinWin.Reports.Modules
 
             var dialog = new ZadluzeniKwotowoDialog(data) { Context = Context };
             dialog.ShowDialog();
+            dialog.Dispose();
 
             return null;
         }
