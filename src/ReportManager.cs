@@ -25,9 +25,7 @@ namespace VinWin.Reports
             Dictionary<Kontrahenci, decimal> zadluzenia = new Dictionary<Kontrahenci, decimal>();
             foreach (Kontrahenci kont in knts)
             {
-                // Uses DateTime.Now, so an invoice due earlier today is already overdue here,
-                // while GetDluznicy compares against Today and leaves it out.
-                decimal zadluzenie = kont.FakturyWindykacja.Where(a => a.StatusFaktury == StatusFaktury.Opublikowana && a.TerminPlatnosci < DateTime.Now).Sum(a => a.PozostaloKwota);
+                decimal zadluzenie = kont.FakturyWindykacja.Where(a => a.StatusFaktury == StatusFaktury.Opublikowana && a.TerminPlatnosci < DateTime.Today).Sum(a => a.PozostaloKwota);
                 // Add throws on a duplicate key, so the loaded customer list must not repeat an
                 // entity.
                 zadluzenia.Add(kont, zadluzenie);
