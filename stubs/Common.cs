@@ -1,6 +1,5 @@
 // Stand-in for the maker's shared library (Common.*): the enums, the grid module's base form, the
 // error box, and the FK login, where the FK program stands in as a data file per firm.
-using Common.Core.View.Views;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
