@@ -3,7 +3,6 @@ using Meltalix.Business.Interfaces;
 using System.Windows.Forms;
 using VinWin.Reports.Dialogs;
 using VinWin.Reports.Items;
-using Common.Enums;
 
 namespace VinWin.Reports.Modules
 {
@@ -15,7 +14,7 @@ namespace VinWin.Reports.Modules
         /// Shows the aging chart dialog modally and returns null, so no form is left open as a
         /// module.
         /// </summary>
-        public System.Windows.Forms.Form StartModule()
+        public Form StartModule()
         {
             Context.ShowWaiter("Generowanie wykresu", "Proszę czekać", null);
 

@@ -3,7 +3,6 @@ using Meltalix.Business.Interfaces;
 using System.Linq;
 using System.Windows.Forms;
 using VinWin.Reports.Dialogs;
-using Common.Enums;
 
 namespace VinWin.Reports.Modules
 {
