@@ -15,12 +15,12 @@ namespace VinWin.Reports.Modules
         public Form StartModule()
         {
             ReportManager rm = new ReportManager(Context);
-            DluznicyResultItem report = rm.GetDluznicy();
+            DluznicyResultItem result = rm.GetDluznicy();
             DluznicyReport dr = new DluznicyReport();
             // The main report binds to the customer list; the chart binds separately to the band
             // totals.
-            dr.DataSource = report.Dluznicy;
-            dr.objectDataSource2.DataSource = report.ChartItems;
+            dr.DataSource = result.Dluznicy;
+            dr.objectDataSource2.DataSource = result.ChartItems;
 
             ReportPrintTool printTool = new ReportPrintTool(dr, false);
             printTool.ShowPreview();
